@@ -47,7 +47,7 @@ namespace NationalInstruments.UDC.Licensing
             while (true)
             {
                 var context = await listener.GetContextAsync();
-                string path = Path.Combine(metadataDir, Path.GetFileName(context.Request.Url.AbsolutePath));
+                string path = Path.Combine(metadataDir, Path.GetFileName(context.Request.Url.LocalPath));
                 bool found = File.Exists(path);
                 context.Response.StatusCode = found ? 200 : 404;
                 context.Response.Close(found ? File.ReadAllBytes(path) : [], false);

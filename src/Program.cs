@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using NationalInstruments.UDC.Licensing;
 
 namespace NationalInstruments.UDC.Licensing
 {

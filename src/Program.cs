@@ -18,7 +18,7 @@ namespace NationalInstruments.UDC.Licensing
             string metadataDir = string.Empty;
             // With no arguments the empty string is kept and passed to LicenseServer as the
             // metadata directory; only the first argument is read and any others are ignored.
-            if (args != null && (args.Length != 0))
+            if (args != null && args.Length != 0)
             {
                 // The path is used exactly as typed, with no existence check.
                 metadataDir = args[0];
